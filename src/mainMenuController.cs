@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using DG.Tweening;
 using SA.Common.Pattern;
 using UnityEngine.Advertisements;
-using UnityEngine.UI;
 
 /// <summary>
 /// Main menu flow: choosing a difficulty opens the weapon panel, the arrows cycle through seven
