@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -302,7 +303,7 @@ namespace UnityEngine
 		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static int GetInt(string key) => int.TryParse(Get(key), out var v) ? v : 0;
 		public static void SetInt(string key, int value) => Set(key, value);
-		public static float GetFloat(string key) => float.TryParse(Get(key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : 0;
+		public static float GetFloat(string key) => float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
 		public static void SetFloat(string key, float value) => Set(key, value);
 		public static string GetString(string key) => Get(key) ?? "";
 		public static void SetString(string key, string value) => Set(key, value);

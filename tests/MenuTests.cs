@@ -134,21 +134,17 @@ public class MenuTests : GameTest
 		for (var weapon = 1; weapon < 7; weapon++)
 		{
 			var price = int.Parse(weapons[weapon][0]);
-			PlayerPrefs.SetInt("crystalCount", price - 1);
-			Load(1);
-			for (var i = 0; i < weapon; i++) Program.Tap("Next");
-			Program.Tap("Apply");
-			Assert.NotNull(GameObject.Find("PlayVideoBg"));
-			AssertButtons(false);
-			Assert.False(PlayerPrefs.HasKey("Weapon"));
-
-			PlayerPrefs.SetInt("crystalCount", price);
-			Load(1);
-			for (var i = 0; i < weapon; i++) Program.Tap("Next");
-			Program.Tap("Apply");
-			Assert.Null(GameObject.Find("PlayVideoBg"));
-			Assert.Equal(weapons[weapon][2], PlayerPrefs.GetString("Weapon"));
-			PlayerPrefs.DeleteAll();
+			foreach (var crystals in new[] { price - 1, price })
+			{
+				PlayerPrefs.DeleteAll();
+				PlayerPrefs.SetInt("crystalCount", crystals);
+				Load(1);
+				for (var i = 0; i < weapon; i++) Program.Tap("Next");
+				Program.Tap("Apply");
+				Assert.Equal(crystals < price, GameObject.Find("PlayVideoBg") != null);
+				AssertButtons(false);
+				Assert.Equal(crystals < price ? "" : weapons[weapon][2], PlayerPrefs.GetString("Weapon"));
+			}
 		}
 		Engine.Run(3);
 		Assert.NotNull(GameObject.Find("Turret"));
