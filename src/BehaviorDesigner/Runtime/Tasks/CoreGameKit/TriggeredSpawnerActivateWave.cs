@@ -28,7 +28,7 @@ namespace BehaviorDesigner.Runtime.Tasks.CoreGameKit
 
             if (TriggeredSpawnerGameObject == null)
             {
-				Debug.LogError("You have not specified a Triggered Spawner for action '" + "TriggeredSpawnerActivateWave" + "'.");
+                Debug.LogError("You have not specified a Triggered Spawner for action 'TriggeredSpawnerActivateWave'.");
                 return TaskStatus.Failure;
             }
 
